@@ -1,0 +1,6 @@
+[System.Serializable]
+public class InGameCellphoneAppIconObj
+{
+    public UnityEngine.Sprite Icon;
+    public string AppName;
+}

@@ -1,0 +1,97 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Collections;
+
+[CreateAssetMenu(fileName = "InUnitySpriteSource", menuName = "Scriptable Objects/InUnitySpriteSource")]
+public partial class InUnitySpritePartsSource : ScriptableObject, ISpritePartsSource
+{
+    public int GetCanvasHeight()
+    {
+        // Derive from sprite rect of first part, fallback to 1
+        foreach (var p in parts)
+            return p.partInfo.originalSize.y;
+        return 1;
+    }
+
+    public int GetCanvasWidth()
+    {
+        // Derive from sprite rect of first part, fallback to 1
+        foreach (var p in parts)
+            return p.partInfo.originalSize.x;
+        return 1;
+    }
+    public void RebuildDictionary()
+    {
+        EnsureDictionary();
+    }
+    [ContextMenu("Auto-Populate Sprites from Folder")]
+    public void AutoPopulateSprites()
+    {
+#if UNITY_EDITOR
+        string folderPath = UnityEditor.AssetDatabase.GetAssetPath(this);
+        string directoryPath = Path.GetDirectoryName(folderPath);
+
+        if (!Directory.Exists(directoryPath)) return;
+
+        // Find all Sprites (.png) in this specific folder
+        string[] guids = UnityEditor.AssetDatabase.FindAssets("t:Sprite", new string[] { directoryPath });
+        List<InUnitySpritePart> newParts = new();
+
+        foreach (string guid in guids)
+        {
+            string assetPath = UnityEditor.AssetDatabase.GUIDToAssetPath(guid);
+            Sprite sprite = UnityEditor.AssetDatabase.LoadAssetAtPath<Sprite>(assetPath);
+
+            if (sprite != null)
+            {
+                newParts.Add(new()
+                {
+                    partInfo = sprite.ExtractMetadata(),
+                    sprite = sprite,
+                });
+            }
+        }
+
+        parts = newParts;
+        EnsureDictionary();
+
+        // Mark as dirty to ensure Unity saves the changes
+        UnityEditor.EditorUtility.SetDirty(this);
+        UnityEditor.AssetDatabase.SaveAssetIfDirty(this);
+
+        Debug.Log($"Successfully added {parts.Count} sprites.");
+#endif
+    }
+    [ContextMenu("Re-Enumerate Parts")]
+    public void ReEnumerateParts()
+    {
+        foreach (var pair in parts)
+        {
+            if (pair.sprite == null) continue;
+
+            pair.partInfo = pair.sprite.ExtractMetadata();
+            Debug.Log("Loading:" + pair);
+        }
+        EnsureDictionary();
+    }
+    private void OnValidate()
+    {
+        AutoPopulateSprites();
+    }
+    public IEnumerable<SpritePartBase> GetAllParts()
+    {
+        return parts.OfType<SpritePartBase>();
+    }
+
+    public SpritePartBase GetPart(string key)
+    {
+        return partsDict.TryGetValue(key, out var info) ? info : default;
+    }
+
+    public IEnumerable<string> Keys()
+    {
+        return partsDict.Keys;
+    }
+}

@@ -1,0 +1,175 @@
+using TMPro;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.AddressableAssets;
+using UnityEngine.AddressableAssets.ResourceLocators;
+using UnityEngine.ResourceManagement.AsyncOperations;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public partial class LoadingSceneController : MonoBehaviour
+{
+    public TMP_Text PhaseTmpro;
+    public TMP_Text DetailsTmpro;
+    public TMP_Text BytesTextTmpro;
+    public TMP_Text Percent0100Tmpro;
+    public TMP_Text LargeTitleTmpro;
+    public MessageBox messageBox;
+
+    /// <summary>
+    /// Returns the byte count for updated catalogs, or 0 when none changed. On failure it shows
+    /// ContinueBtn, waits until ct is cancelled, then rethrows.
+    /// </summary>
+    async Task<long> GetDownloadChanges(CancellationToken ct = default)
+    {
+        // download content catalog updates
+        var checkHandle = Addressables.CheckForCatalogUpdates(false);
+        try
+        {
+            var catalogs = await checkHandle.Task;
+            if (catalogs == null || catalogs.Count == 0)
+                return 0;  // no updates available
+
+            // Update each catalog in parallel
+            var updateHandles = new List<AsyncOperationHandle<List<IResourceLocator>>>();
+            foreach (var catalog in catalogs)
+                updateHandles.Add(Addressables.UpdateCatalogs(new List<string> { catalog }, false));
+
+            try
+            {
+                // Await all updates
+                var cats = new List<string>();
+                foreach (var updateHandle in updateHandles)
+                {
+                    var addressableGroups = await updateHandle.Task;
+                    // The LocatorId of every updated locator becomes a key for the size query.
+                    addressableGroups.ForEach(addressableGroup => cats.Add(addressableGroup.LocatorId));
+                }
+
+                // After catalog is updated, query download size for tagged remote bundles
+                var sizeHandle = Addressables.
+                 GetDownloadSizeAsync(cats);
+
+                try
+                {
+                    long totalBytes = await sizeHandle.Task;
+                    return totalBytes;
+                }
+                catch (Exception Ex)
+                {
+                    Debug.LogError("Size query failed: " + Ex.Message);
+                    _ = LargeTitleTmpro.DOFade(0, 0.5f);
+                    _ = DetailsTmpro.DOFade(0, 0.5f);
+                    ContinueBtn.SetActive(true);
+                    // Each enclosing catch repeats this wait as the exception bubbles up. After
+                    // the first wait ends, ct is already cancelled, so the later waits exit at
+                    // once.
+                    while (!ct.IsCancellationRequested)
+                        await Task.Yield();
+                    throw;
+                }
+                finally
+                {
+                    Addressables.Release(sizeHandle);
+                }
+            }
+            catch (Exception Ex)
+            {
+                Debug.LogError("Catalog update failed: " + Ex.Message);
+                _ = LargeTitleTmpro.DOFade(0, 0.5f);
+                _ = DetailsTmpro.DOFade(0, 0.5f);
+                ContinueBtn.SetActive(true);
+                while (!ct.IsCancellationRequested)
+                    await Task.Yield();
+                throw;
+            }
+            finally
+            {
+                // Each update handle is released once, whether the updates succeeded or threw.
+                foreach (var h in updateHandles)
+                {
+                    Addressables.Release(h);
+                }
+            }
+        }
+        catch (Exception)
+        {
+            _ = LargeTitleTmpro.DOFade(0, 0.5f);
+            _ = DetailsTmpro.DOFade(0, 0.5f);
+            ContinueBtn.SetActive(true);
+            while (!ct.IsCancellationRequested)
+                await Task.Yield();
+            throw;
+        }
+        finally
+        {
+            Addressables.Release(checkHandle);
+        }
+    }
+
+    async Task<bool> DownloadChanges(CancellationToken ct = default)
+    {
+        // Queries the size again, even when the caller has just done so.
+        long totalBytes = await GetDownloadChanges(ct);
+
+        var cats = new List<string>();
+        // The prompt appears even when totalBytes is 0. Refusal returns false.
+        if (!await messageBox.OpenMessageBoxBool($"The game found {GetReadableBytes((ulong)totalBytes)} worth of new Data! Download now?", "Download", "Not Now", ct))
+        {
+            Debug.LogWarning($"User refused to download the data because of the size of {totalBytes} bytes!");
+            return false;
+        }
+        Debug.LogWarning($"User accepted to download the data because of the size of {totalBytes} bytes!");
+
+        // A size of zero or less returns true after consent without downloading.
+        if (totalBytes <= 0)
+        {
+            return true;
+        }
+
+        var downloadChanges = Addressables.UpdateCatalogs(cats, false);
+        Debug.LogWarning($"Before Loop!");
+        do
+        {
+            await Task.Yield();
+            // PercentComplete runs from 0 to 1, so 0.5 shows "50%". The value is not rounded. The
+            // loop body runs at least once, yielding one frame per pass.
+            LargeTitleTmpro.text = $"{downloadChanges.PercentComplete * 100}%";
+            Debug.LogWarning(downloadChanges.PercentComplete);
+        } while (!downloadChanges.IsDone);
+        Debug.LogWarning($"Exited Loop!");
+
+        // Awaiting the Task after IsDone surfaces the result or any exception.
+        await downloadChanges.Task;
+
+        return true;
+    }
+    protected void UpdateIfChanged(TMP_Text field, string value)
+    {
+        // Assigns only when the text differs, so equal text is never re-set.
+        if (field.text != value)
+            field.text = value;
+    }
+    /// <summary>
+    /// async void, so exceptions from the awaits, including the rethrow after cancellation, reach
+    /// no caller. destroyCancellationToken ends the wait loops when this object is destroyed.
+    /// </summary>
+    async void Start()
+    {
+        long downloadSize = await GetDownloadChanges(destroyCancellationToken);
+
+        if (downloadSize > 0)
+        {
+            DetailsTmpro.text = $"{GetReadableBytes((ulong)downloadSize)} worth of new Data's Found, Downloading...";
+            await DownloadChanges(destroyCancellationToken);
+        }
+
+        // Reached after a download, when there is nothing to download, or when the player
+        // declines.
+        DetailsTmpro.text = "Starting from Scratch...";
+    }
+}

@@ -1,0 +1,5 @@
+public enum MessageBoxResult
+{
+    OK,
+    Cancel
+}

@@ -1,0 +1,49 @@
+using DG.Tweening;
+using System;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public partial class PPageManager : MonoBehaviour
+{
+    public void GoToPage(int pageIndex)
+    {
+        // Valid indices run from 0 to childCount-1. Anything else throws.
+        if (pageIndex < 0 || pageIndex >= transform.childCount)
+            throw new System.ArgumentOutOfRangeException(nameof(pageIndex), $"Page index {pageIndex} is out of range. Total pages: {transform.childCount}");
+        float moveDistance = 0f;
+        // Width of one page
+        moveDistance = RTransform_Global.instance.ResolutionWidth;
+        // Animate to final position
+        RectTransform container = (RectTransform)transform;
+        // Each page is one resolution width wide, so page 2 at width 1080 slides to x = -2160. The
+        // target page becomes interactable only when the tween completes.
+        container.DOAnchorPosX(-pageIndex * moveDistance, 0.3f).OnComplete(() => SetChildInteractable(pageIndex, true));
+    }
+    public void SwipeLeft()
+    {
+        int currentPage = CurrentPage;
+        if (currentPage >= transform.childCount - 1) return;
+        GoToPage(currentPage + 1);
+        // The page being left is disabled right after the tween starts. The new page is enabled on
+        // completion.
+        SetChildInteractable(currentPage, false);
+    }
+    public void SwipeRight()
+    {
+        int currentPage = CurrentPage;
+        if (currentPage <= 0) return;
+        GoToPage(currentPage - 1);
+        SetChildInteractable(currentPage, false);
+    }
+    public void ButtonClicked(string text)
+    {
+        // Only the exact text "Chat / Call" triggers anything.
+        if (text == "Chat / Call")
+        {
+            DialogueSystem.instance.LoadLines("Phone_Chat_MC");
+
+        }
+    }
+}

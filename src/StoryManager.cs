@@ -1,0 +1,30 @@
+using DG.Tweening;
+using System.Collections.Generic;
+using Unity.VisualScripting;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Networking;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+
+public partial class StoryManager : MonoBehaviour
+{
+    public List<string> GetCurrentScriptLinesCache => scriptParser.CurrentScriptLinesCache;
+    public void Reload()
+    {
+        // Replaces the parser, discarding its cached script lines, and resets CurrentPage to 0.
+        scriptParser = new();
+        CurrentPage = 0;
+    }
+    public void JumpTo(string Destination)
+    {
+        scriptParser.ExecuteLine("jump " + Destination);
+    }
+    public void OnTap()
+    {
+        // The empty line does not start with "/", so ScriptParser always passes it to
+        // CommandExcute.
+        scriptParser.ExecuteLine("");
+    }
+}
