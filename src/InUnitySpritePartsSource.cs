@@ -7,11 +7,20 @@ using System.Collections;
 [CreateAssetMenu(fileName = "InUnitySpriteSource", menuName = "Scriptable Objects/InUnitySpriteSource")]
 public partial class InUnitySpritePartsSource : ScriptableObject, ISpritePartsSource
 {
+    [SerializeField]
+    public List<InUnitySpritePart> parts = new List<InUnitySpritePart>();
+    Dictionary<string, SpritePartBase> partsDict = new Dictionary<string, SpritePartBase>();
+    void EnsureDictionary()
+    {
+        partsDict = new Dictionary<string, SpritePartBase>();
+        foreach (var part in parts)
+            partsDict[part.Key] = part;
+    }
     public int GetCanvasHeight()
     {
         // Derive from sprite rect of first part, fallback to 1
         foreach (var p in parts)
-            return p.partInfo.originalSize.y;
+            return p.partInfo.Height;
         return 1;
     }
 
@@ -19,7 +28,7 @@ public partial class InUnitySpritePartsSource : ScriptableObject, ISpritePartsSo
     {
         // Derive from sprite rect of first part, fallback to 1
         foreach (var p in parts)
-            return p.partInfo.originalSize.x;
+            return p.partInfo.Width;
         return 1;
     }
     public void RebuildDictionary()

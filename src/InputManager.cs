@@ -15,6 +15,14 @@ class InputManager : MonoBehaviour
     /// </summary>
     public bool BlockNext { get => blockNext; set { Debug.LogWarning($"InputManager.BlockNext: {blockNext} -> {value}"); blockNext = value; } }
     public static InputManager instance;
+    void Awake()
+    {
+        instance = this;
+    }
+    void Update()
+    {
+        SpaceOrTap();
+    }
     public void XButtonClicked()
     {
         // close overlay
@@ -95,9 +103,8 @@ class InputManager : MonoBehaviour
                 string stack = Application.platform + "\n" + new System.Diagnostics.StackTrace(true).ToString();
 
                 Directory.CreateDirectory(savePath + "/Logs");
-                // The name has one-second resolution, so two presses in the same second write to
-                // the same file and the second overwrites the first.
-                var file = File.CreateText($"{savePath}/Logs/LOG_{DateTime.Now:yy_MM_dd_HH_mm_ss}.log");
+                // The name has millisecond resolution, so each press gets a file of its own.
+                var file = File.CreateText($"{savePath}/Logs/LOG_{DateTime.Now:yy_MM_dd_HH_mm_ss_fff}.log");
                 await file.WriteLineAsync(stack);
                 file.Close();
             });

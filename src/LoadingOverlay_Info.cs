@@ -10,4 +10,13 @@ public class LoadingOverlay_Info
 
 
     public float Progress01;
+
+    public void UpdateLoadingInfo(LoadingOverlayManager manager)
+    {
+        manager.LoadingTextTmpro.text = LoadingText;
+        manager.LoadingDescriptionTmpro.text = LoadingDescriptionText;
+        manager.LoadingDialogueTmpro.text = LoadingDialogueText;
+        manager.LoadingDialogueNameTmpro.text = LoadingDialogueName;
+        manager.ProgressImage.fillAmount = Progress01;
+    }
 }

@@ -19,6 +19,23 @@ public partial class LoadingSceneController : MonoBehaviour
     public TMP_Text Percent0100Tmpro;
     public TMP_Text LargeTitleTmpro;
     public MessageBox messageBox;
+    public GameObject ContinueBtn;
+
+    /// <summary>
+    /// The byte count in B, KB, MB or GB, so 1536 gives "1.5 KB".
+    /// </summary>
+    public static string GetReadableBytes(ulong bytes)
+    {
+        string[] units = { "B", "KB", "MB", "GB" };
+        double size = bytes;
+        int unit = 0;
+        while (size >= 1024 && unit < units.Length - 1)
+        {
+            size /= 1024;
+            unit++;
+        }
+        return $"{size:0.##} {units[unit]}";
+    }
 
     /// <summary>
     /// Returns the byte count for updated catalogs, or 0 when none changed. On failure it shows
@@ -111,11 +128,12 @@ public partial class LoadingSceneController : MonoBehaviour
         }
     }
 
-    async Task<bool> DownloadChanges(CancellationToken ct = default)
+    /// <summary>
+    /// Takes the size that the caller found: the catalogs were updated while it was found, so a
+    /// second query would find nothing.
+    /// </summary>
+    async Task<bool> DownloadChanges(long totalBytes, CancellationToken ct = default)
     {
-        // Queries the size again, even when the caller has just done so.
-        long totalBytes = await GetDownloadChanges(ct);
-
         var cats = new List<string>();
         // The prompt appears even when totalBytes is 0. Refusal returns false.
         if (!await messageBox.OpenMessageBoxBool($"The game found {GetReadableBytes((ulong)totalBytes)} worth of new Data! Download now?", "Download", "Not Now", ct))
@@ -165,7 +183,7 @@ public partial class LoadingSceneController : MonoBehaviour
         if (downloadSize > 0)
         {
             DetailsTmpro.text = $"{GetReadableBytes((ulong)downloadSize)} worth of new Data's Found, Downloading...";
-            await DownloadChanges(destroyCancellationToken);
+            await DownloadChanges(downloadSize, destroyCancellationToken);
         }
 
         // Reached after a download, when there is nothing to download, or when the player

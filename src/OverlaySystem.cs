@@ -15,6 +15,10 @@ public class OverlaySystem : MonoBehaviour
     [SerializeField]
     PopupAlertManager popupAlert;
     public static OverlaySystem instance;
+    void Awake()
+    {
+        instance = this;
+    }
     public void DialogueHistoryFadeIn()
     {
         historyOverlay.FadeIn();

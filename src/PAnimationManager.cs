@@ -4,6 +4,12 @@ using UnityEngine;
 
 public partial class PAnimationManager : MonoBehaviour
 {
+    [SerializeField]
+    PElementsReference _peReference;
+    [SerializeField]
+    bool _segoeIn;
+    [SerializeField]
+    bool _segoeOut;
     public bool IsPhoneOpen { get; private set; } = false;
     public bool IsAnimating { get; private set; } = false;
     /// <summary>
@@ -18,11 +24,10 @@ public partial class PAnimationManager : MonoBehaviour
 
         if (_peReference != null)
         {
-            // The true argument includes inactive descendants. The list also contains this
-            // transform, which is skipped so the manager stays active.
-            foreach (RectTransform child in transform.GetComponentsInChildren<RectTransform>(true))
+            // Only direct children of _peReference are deactivated, the same objects OpenPhone
+            // reactivates. Deeper descendants keep their own active flags.
+            foreach (Transform child in _peReference.transform)
             {
-                if (child == transform) continue;
                 child.gameObject.SetActive(false);
             }
 

@@ -7,11 +7,25 @@ using UnityEngine.UI;
 
 public partial class PPageManager : MonoBehaviour
 {
+    public PagesObj PagesObj;
+    public int CurrentPage { get; private set; }
+    void Start()
+    {
+        for (int i = 0; i < transform.childCount && i < PagesObj.PagesItems.Count; i++)
+        {
+            transform.GetChild(i).GetComponent<PPageItemManager>().PageItems = PagesObj.PagesItems[i];
+        }
+    }
+    public void SetChildInteractable(int index, bool interactable)
+    {
+        transform.GetChild(index).GetComponent<CanvasGroup>().interactable = interactable;
+    }
     public void GoToPage(int pageIndex)
     {
         // Valid indices run from 0 to childCount-1. Anything else throws.
         if (pageIndex < 0 || pageIndex >= transform.childCount)
             throw new System.ArgumentOutOfRangeException(nameof(pageIndex), $"Page index {pageIndex} is out of range. Total pages: {transform.childCount}");
+        CurrentPage = pageIndex;
         float moveDistance = 0f;
         // Width of one page
         moveDistance = RTransform_Global.instance.ResolutionWidth;

@@ -12,4 +12,6 @@ public class PageItemsObj : ScriptableObject
 {
     [SerializeField]
     public List<InGameCellphoneAppIconObj> Apps;//icon and name of apps
+    public List<PageOwnerItem> itemList = new List<PageOwnerItem>();
+    public Dictionary<string, object> availableSharedData = new Dictionary<string, object>();
 }

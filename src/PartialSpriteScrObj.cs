@@ -4,6 +4,25 @@ using System.Collections.Generic;
 [CreateAssetMenu(fileName = "PartialSpriteScrObj", menuName = "Scriptable Objects/PartialSpriteScrObj")]
 public partial class PartialSpriteScrObj : ScriptableObject
 {
+    [SerializeField]
+    public InUnitySpritePartsSource InUnitySpritesSource;
+    [SerializeField]
+    List<PartialSpriteState> states = new List<PartialSpriteState>();
+    Dictionary<string, PartialSpriteState> stateDict;
+    void OnEnable()
+    {
+        BuildDictionary();
+    }
+    /// <summary>
+    /// Builds stateDict from the states once; force builds it again.
+    /// </summary>
+    void BuildDictionary(bool force = false)
+    {
+        if (stateDict != null && !force) return;
+        stateDict = new Dictionary<string, PartialSpriteState>();
+        foreach (var state in states)
+            stateDict[state.StateName] = state;
+    }
     /// <summary>
     /// All part lookups in this class go through InUnitySpritesSource.
     /// </summary>
@@ -42,9 +61,9 @@ public partial class PartialSpriteScrObj : ScriptableObject
     {
         // An unknown state or one with null keys yields nothing. Keys with no matching part are
         // skipped silently.
-        if (stateDict.TryGetValue(stateName, out PartialSpriteState state) && state.keys != null)
+        if (stateDict.TryGetValue(stateName, out PartialSpriteState state) && state.ActiveSpriteKeys != null)
         {
-            foreach (var key in state.keys)
+            foreach (var key in state.ActiveSpriteKeys)
             {
                 if (this.PartsSource.GetPart(key) is SpritePartBase result)
                 {
@@ -64,23 +83,23 @@ public partial class PartialSpriteScrObj : ScriptableObject
     }
     public bool TryAddState(PartialSpriteState state)
     {
-        if (state == null || string.IsNullOrEmpty(state.name))
+        if (state == null || string.IsNullOrEmpty(state.StateName))
         {
             Debug.LogWarning($"Attempted to add a state with null or empty name to {name}.");
             return false;
         }
 
-        // Validate if all keys in state.keys exist in PartsSource
-        foreach (var key in state.keys)
+        // Validate if all keys in state.ActiveSpriteKeys exist in PartsSource
+        foreach (var key in state.ActiveSpriteKeys)
         {
             if (PartsSource.GetPart(key) == null)
             {
-                Debug.LogWarning($"State '{state.name}' contains unknown key '{key}'.");
+                Debug.LogWarning($"State '{state.StateName}' contains unknown key '{key}'.");
             }
         }
 
         // A state with an existing name replaces the old one.
-        stateDict[state.name] = state;
+        stateDict[state.StateName] = state;
         return true;
     }
     public bool TryAddState(string stateName, params string[] stateKeys)
@@ -96,19 +115,19 @@ public partial class PartialSpriteScrObj : ScriptableObject
         // change this state.
         PartialSpriteState state = new PartialSpriteState
         {
-            name = stateName,
-            keys = stateKeys
+            StateName = stateName,
+            ActiveSpriteKeys = stateKeys
         };
 
-        // Validate if all keys in state.keys exist in PartsSource
-        foreach (var key in state.keys)
+        // Validate if all keys in state.ActiveSpriteKeys exist in PartsSource
+        foreach (var key in state.ActiveSpriteKeys)
         {
             if (PartsSource.GetPart(key) == null)
             {
-                Debug.LogWarning($"State '{state.name}' contains unknown key '{key}'.");
+                Debug.LogWarning($"State '{state.StateName}' contains unknown key '{key}'.");
             }
         }
-        stateDict[state.name] = state;
+        stateDict[state.StateName] = state;
         return true;
     }
 }

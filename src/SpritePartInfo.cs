@@ -18,7 +18,7 @@ public class InUnitySpritePart : SpritePartBase
 public abstract class SpritePartBase
 {
     public SpritePartInfo partInfo;
-    public string Key => partInfo.key;
+    public string Key => partInfo.Key;
     public virtual Sprite GetSprite()
     {
         return null;

@@ -10,6 +10,13 @@ using UnityEngine.UI;
 
 public partial class StoryManager : MonoBehaviour
 {
+    public static StoryManager instance;
+    public ScriptParser scriptParser = new ScriptParser();
+    public int CurrentPage;
+    void Awake()
+    {
+        instance = this;
+    }
     public List<string> GetCurrentScriptLinesCache => scriptParser.CurrentScriptLinesCache;
     public void Reload()
     {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class IOPath : MonoBehaviour
+{
+    public string Path => Application.persistentDataPath;
+}
