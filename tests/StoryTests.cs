@@ -65,8 +65,9 @@ public class StoryTests
         game.Run("key Space");
         Thread.Sleep(5);
         game.Run("key Space", "key Space");
-        Thread.Sleep(500);
-        var logs = Directory.GetFiles(Path.Combine(game.Data, "Logs"));
+        var logs = new string[0];
+        for (int i = 0; i < 100 && logs.Length < 2; i++, Thread.Sleep(50))
+            logs = Directory.Exists(game.Data + "/Logs") ? Directory.GetFiles(game.Data + "/Logs") : logs;
         Assert.Equal(2, logs.Length);
         Assert.StartsWith("LinuxEditor", File.ReadAllText(logs[0]));
     }
