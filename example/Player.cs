@@ -1,4 +1,4 @@
-// The host's part: the commands that drive the game (load, call, click, key, wait, screen), with a frame of 1/60 s after each.
+// The host's part: the commands that drive the game, with a frame of 1/60 s after each.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -110,7 +110,6 @@ public class Player
         text.StartsWith('{') ? JsonSerializer.Deserialize(text, type, new JsonSerializerOptions { IncludeFields = true })
         : System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 
-    /// <summary>Split at spaces; "double quotes" keep spaces or give an empty argument; a { takes the rest of the line.</summary>
     static List<string> Arguments(string text)
     {
         var arguments = new List<string>();

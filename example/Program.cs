@@ -1,5 +1,4 @@
 // The start: dotnet run --project example [-- GAME_FOLDER [DATA_FOLDER]]
-// Builds the scenes, loads "Loading", then runs the commands read on standard input, one a line.
 using System;
 using System.IO;
 using System.Threading;

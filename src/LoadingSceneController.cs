@@ -1,6 +1,7 @@
 using TMPro;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using DG.Tweening;
@@ -59,12 +60,12 @@ public partial class LoadingSceneController : MonoBehaviour
             try
             {
                 // Await all updates
-                var cats = new List<string>();
+                var cats = new List<object>();
                 foreach (var updateHandle in updateHandles)
                 {
                     var addressableGroups = await updateHandle.Task;
-                    // The LocatorId of every updated locator becomes a key for the size query.
-                    addressableGroups.ForEach(addressableGroup => cats.Add(addressableGroup.LocatorId));
+                    // The keys of every updated locator go into the size query.
+                    addressableGroups.ForEach(addressableGroup => cats.AddRange(addressableGroup.Keys));
                 }
 
                 // After catalog is updated, query download size for tagged remote bundles
@@ -134,7 +135,8 @@ public partial class LoadingSceneController : MonoBehaviour
     /// </summary>
     async Task<bool> DownloadChanges(long totalBytes, CancellationToken ct = default)
     {
-        var cats = new List<string>();
+        // The keys of every loaded catalog; what is already cached is not fetched again.
+        var cats = Addressables.ResourceLocators.SelectMany(locator => locator.Keys).ToList();
         // The prompt appears even when totalBytes is 0. Refusal returns false.
         if (!await messageBox.OpenMessageBoxBool($"The game found {GetReadableBytes((ulong)totalBytes)} worth of new Data! Download now?", "Download", "Not Now", ct))
         {
@@ -149,7 +151,7 @@ public partial class LoadingSceneController : MonoBehaviour
             return true;
         }
 
-        var downloadChanges = Addressables.UpdateCatalogs(cats, false);
+        var downloadChanges = Addressables.DownloadDependenciesAsync(cats, Addressables.MergeMode.Union, false);
         Debug.LogWarning($"Before Loop!");
         do
         {

@@ -25,6 +25,7 @@ public partial class PPageManager : MonoBehaviour
         // Valid indices run from 0 to childCount-1. Anything else throws.
         if (pageIndex < 0 || pageIndex >= transform.childCount)
             throw new System.ArgumentOutOfRangeException(nameof(pageIndex), $"Page index {pageIndex} is out of range. Total pages: {transform.childCount}");
+        SetChildInteractable(CurrentPage, false);
         CurrentPage = pageIndex;
         float moveDistance = 0f;
         // Width of one page
@@ -40,7 +41,7 @@ public partial class PPageManager : MonoBehaviour
         int currentPage = CurrentPage;
         if (currentPage >= transform.childCount - 1) return;
         GoToPage(currentPage + 1);
-        // The page being left is disabled right after the tween starts. The new page is enabled on
+        // GoToPage disables the page being left before the tween starts and enables the new page on
         // completion.
         SetChildInteractable(currentPage, false);
     }

@@ -1,5 +1,4 @@
 // Stand-in for DOTween (DG.Tweening): the tweens the game starts, linear, advanced by the engine's frame loop in game time.
-// It is not DOTween.
 using System;
 using TMPro;
 using UnityEngine;

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): objects, components and the frame loop that the host runs.
-// It is not Unity; it does what the game's code needs of it, no more.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -84,7 +83,7 @@ public class Object
         g.destroyed = true;
     }
 
-    /// <summary>Copies a GameObject's hierarchy; references inside it point to the copies, event listeners are not copied.</summary>
+    /// <summary>Copies a GameObject's hierarchy; references inside it point to the copies.</summary>
     public static T Instantiate<T>(T original, Transform parent) where T : Object
     {
         var map = new Dictionary<Object, Object>();

@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro (TMPro): text components and font assets, no rendering. It is not TextMeshPro.
+// Stand-in for TextMeshPro (TMPro): text components and font assets, no rendering.
 using UnityEngine;
 
 namespace TMPro;

@@ -1,5 +1,5 @@
 // Stand-in for Unity's value types and assets (UnityEngine): vectors, colours, sprites, textures, audio, text.
-// It is not Unity. PNG reading and writing is handed to StbImageSharp and StbImageWriteSharp; no sound is played.
+// PNG reading and writing is handed to StbImageSharp and StbImageWriteSharp; no sound is played.
 using System;
 using System.IO;
 using System.Linq;

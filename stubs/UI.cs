@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI, events and scene loading (UnityEngine.UI, .Events, .SceneManagement). It is not Unity.
+// Stand-in for Unity's UI, events and scene loading (UnityEngine.UI, .Events, .SceneManagement).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,7 +49,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        /// <summary>Set by the host: what builds each scene, as Unity's scene files would.</summary>
+        /// <summary>Set by the host: a builder per scene name.</summary>
         public static readonly Dictionary<string, Action> Builders = new();
 
         /// <summary>On the next frame: the current scene's objects are destroyed, the scene is built, completed is raised.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity editor's asset database (UnityEditor) over the file system. It is not Unity.
+// Stand-in for the Unity editor's asset database (UnityEditor) over the file system.
 // An asset's path is where the host placed it with CreateAsset; a sprite asset is a PNG file.
 using System.Collections.Generic;
 using System.IO;

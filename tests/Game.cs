@@ -36,7 +36,6 @@ public sealed class Game : IDisposable
         return this;
     }
 
-    /// <summary>What the commands print.</summary>
     public string Run(params string[] commands)
     {
         output.GetStringBuilder().Clear();

@@ -32,6 +32,7 @@ public class LoadingTests
         Assert.Equal("Starting from Scratch...", Game.Text("Details"));
         game.Write("ServerData/Main/wind.ogg", "x");
         game.Start("wait 0.1", "click Not Now", "wait 0.1");
+        Assert.StartsWith("The game found 1 B ", Game.Text("Message"));
         Assert.Equal("Loading", Game.Text("LargeTitle"));
         Assert.Equal("Starting from Scratch...", Game.Text("Details"));
     }
