@@ -40,17 +40,14 @@ public partial class PPageManager : MonoBehaviour
     {
         int currentPage = CurrentPage;
         if (currentPage >= transform.childCount - 1) return;
+        // GoToPage disables the page being left and enables the new page when the slide ends.
         GoToPage(currentPage + 1);
-        // GoToPage disables the page being left before the tween starts and enables the new page on
-        // completion.
-        SetChildInteractable(currentPage, false);
     }
     public void SwipeRight()
     {
         int currentPage = CurrentPage;
         if (currentPage <= 0) return;
         GoToPage(currentPage - 1);
-        SetChildInteractable(currentPage, false);
     }
     public void ButtonClicked(string text)
     {
