@@ -18,7 +18,7 @@ public partial class ScriptParser
         // newline.
         if (!line.Trim().StartsWith("/"))
         {
-            CommandExcute(line.Replace("<br>", "  \n"));
+            CommandExecute(line.Replace("<br>", "  \n"));
         }
     }
     public void ExecuteScript(string[] lines)
@@ -31,7 +31,7 @@ public partial class ScriptParser
             ExecuteLine(lines[i]);
         } while (++i < lines.Length);
     }
-    void CommandExcute(string line)
+    void CommandExecute(string line)
     {
         DialogueSystem dialogue = DialogueSystem.instance;
         if (line.Length == 0)

@@ -31,7 +31,7 @@ public partial class StoryManager : MonoBehaviour
     public void OnTap()
     {
         // The empty line does not start with "/", so ScriptParser always passes it to
-        // CommandExcute.
+        // CommandExecute.
         scriptParser.ExecuteLine("");
     }
 }
