@@ -12,13 +12,13 @@ public class AudioManager : MonoBehaviour
         // The clip loads asynchronously, and the current track keeps playing until the load
         // completes. With overlapping calls, the load that completes last is the one heard.
         DataManager.Current.GetAudioClip(Key).Completed +=
-        (AAproc) =>
+        (handle) =>
         {
             AudioSource audioSrc = GetComponent<AudioSource>();
             audioSrc.Stop();
 
             
-            audioSrc.clip = AAproc.Result;
+            audioSrc.clip = handle.Result;
             audioSrc.loop = true;
             audioSrc.Play();
         };

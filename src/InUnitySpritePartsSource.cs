@@ -76,12 +76,12 @@ public partial class InUnitySpritePartsSource : ScriptableObject, ISpritePartsSo
     [ContextMenu("Re-Enumerate Parts")]
     public void ReEnumerateParts()
     {
-        foreach (var pair in parts)
+        foreach (var part in parts)
         {
-            if (pair.sprite == null) continue;
+            if (part.sprite == null) continue;
 
-            pair.partInfo = pair.sprite.ExtractMetadata();
-            Debug.Log("Loading:" + pair);
+            part.partInfo = part.sprite.ExtractMetadata();
+            Debug.Log("Loading:" + part);
         }
         EnsureDictionary();
     }

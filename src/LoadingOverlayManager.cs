@@ -11,9 +11,9 @@ public class LoadingOverlayManager : MonoBehaviour
     public TMP_Text LoadingDialogueTmpro;
     public TMP_Text LoadingDialogueNameTmpro;
     public Image ProgressImage;
-    public void UpdateLoadingInfo(LoadingOverlay_Info LI)
+    public void UpdateLoadingInfo(LoadingOverlay_Info info)
     {
-        LI.UpdateLoadingInfo(this);
+        info.UpdateLoadingInfo(this);
     }
     public void ShowLoadingScreen()
     {

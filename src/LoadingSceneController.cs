@@ -60,17 +60,17 @@ public partial class LoadingSceneController : MonoBehaviour
             try
             {
                 // Await all updates
-                var cats = new List<object>();
+                var keys = new List<object>();
                 foreach (var updateHandle in updateHandles)
                 {
-                    var addressableGroups = await updateHandle.Task;
+                    var locators = await updateHandle.Task;
                     // The keys of every updated locator go into the size query.
-                    addressableGroups.ForEach(addressableGroup => cats.AddRange(addressableGroup.Keys));
+                    locators.ForEach(locator => keys.AddRange(locator.Keys));
                 }
 
                 // After catalog is updated, query download size for tagged remote bundles
                 var sizeHandle = Addressables.
-                 GetDownloadSizeAsync(cats);
+                 GetDownloadSizeAsync(keys);
 
                 try
                 {
@@ -136,7 +136,7 @@ public partial class LoadingSceneController : MonoBehaviour
     async Task<bool> DownloadChanges(long totalBytes, CancellationToken ct = default)
     {
         // The keys of every loaded catalog; what is already cached is not fetched again.
-        var cats = Addressables.ResourceLocators.SelectMany(locator => locator.Keys).ToList();
+        var keys = Addressables.ResourceLocators.SelectMany(locator => locator.Keys).ToList();
         // The prompt appears even when totalBytes is 0. Refusal returns false.
         if (!await messageBox.OpenMessageBoxBool($"The game found {GetReadableBytes((ulong)totalBytes)} worth of new Data! Download now?", "Download", "Not Now", ct))
         {
@@ -151,7 +151,7 @@ public partial class LoadingSceneController : MonoBehaviour
             return true;
         }
 
-        var downloadChanges = Addressables.DownloadDependenciesAsync(cats, Addressables.MergeMode.Union, false);
+        var downloadChanges = Addressables.DownloadDependenciesAsync(keys, Addressables.MergeMode.Union, false);
         Debug.LogWarning($"Before Loop!");
         do
         {

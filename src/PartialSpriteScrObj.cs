@@ -47,7 +47,7 @@ public partial class PartialSpriteScrObj : ScriptableObject
             yield return pair.Value;
         }
     }
-    public ICollection<string> GetAllkeys()
+    public ICollection<string> GetAllKeys()
     {
         return stateDict.Keys;
     }

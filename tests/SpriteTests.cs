@@ -41,7 +41,7 @@ public class SpriteTests
         Assert.True(states.TryAddState(new PartialSpriteState { StateName = "Happy", ActiveSpriteKeys = new[] { "mouth", "nose" } }));
         Assert.Equal("mouth", Assert.Single(states.GetPartsForState("Happy")).Key);
         Assert.True(states.HasState("Happy") && states.GetState("Sad") == null && !states.GetPartsForState("Sad").Any());
-        Assert.Equal("Happy", Assert.Single(states.GetAllkeys()));
+        Assert.Equal("Happy", Assert.Single(states.GetAllKeys()));
     }
 
     [Fact]
