@@ -96,7 +96,7 @@ class InputManager : MonoBehaviour
             }
             // Resolved on the main thread before Task.Run, because Unity object lookups are
             // main-thread only.
-            string savePath = GameObject.FindGameObjectWithTag("IO Path").GetComponent<IOPath>().Path.ToString();
+            string savePath = GameObject.FindGameObjectWithTag("IO Path").GetComponent<IOPath>().Path;
             Task.Run(async () =>
             {
                 // Get current stack trace in string form

@@ -74,8 +74,7 @@ public partial class LoadingSceneController : MonoBehaviour
 
                 try
                 {
-                    long totalBytes = await sizeHandle.Task;
-                    return totalBytes;
+                    return await sizeHandle.Task;
                 }
                 catch (Exception Ex)
                 {

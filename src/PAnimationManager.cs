@@ -64,8 +64,7 @@ public partial class PAnimationManager : MonoBehaviour
 
             if (_segoeIn)
                 _peReference.SegoeUIFont.Switch();
-            var font = _peReference.TMPText.font;
-            TMPro.TMP_Settings.defaultFontAsset = font;
+            TMPro.TMP_Settings.defaultFontAsset = _peReference.TMPText.font;
         }
 
         // Set before the animation plays, so IsPhoneOpen reports the target state during the

@@ -12,8 +12,7 @@ public class PClockManager : MonoBehaviour
     {
         get
         {
-            var d = DateTime.Now.TimeOfDay;
-            int seconds = (int)d.TotalSeconds;
+            int seconds = (int)DateTime.Now.TimeOfDay.TotalSeconds;
             if (seconds < 0 || seconds > 86400)
             {
                 Debug.LogError("Clock is messed up");

@@ -11,8 +11,7 @@ public class PDateManager : MonoBehaviour
         get
         {
             TimeSpan timeSpan = DateTime.Now - new DateTime(1970, 1, 1);
-            long hours = (long)timeSpan.TotalHours;
-            return hours;
+            return (long)timeSpan.TotalHours;
         }
         set
         {

@@ -27,9 +27,8 @@ public partial class PPageManager : MonoBehaviour
             throw new System.ArgumentOutOfRangeException(nameof(pageIndex), $"Page index {pageIndex} is out of range. Total pages: {transform.childCount}");
         SetChildInteractable(CurrentPage, false);
         CurrentPage = pageIndex;
-        float moveDistance = 0f;
         // Width of one page
-        moveDistance = RTransform_Global.instance.ResolutionWidth;
+        float moveDistance = RTransform_Global.instance.ResolutionWidth;
         // Animate to final position
         RectTransform container = (RectTransform)transform;
         // Each page is one resolution width wide, so page 2 at width 1080 slides to x = -2160. The
@@ -38,16 +37,14 @@ public partial class PPageManager : MonoBehaviour
     }
     public void SwipeLeft()
     {
-        int currentPage = CurrentPage;
-        if (currentPage >= transform.childCount - 1) return;
+        if (CurrentPage >= transform.childCount - 1) return;
         // GoToPage disables the page being left and enables the new page when the slide ends.
-        GoToPage(currentPage + 1);
+        GoToPage(CurrentPage + 1);
     }
     public void SwipeRight()
     {
-        int currentPage = CurrentPage;
-        if (currentPage <= 0) return;
-        GoToPage(currentPage - 1);
+        if (CurrentPage <= 0) return;
+        GoToPage(CurrentPage - 1);
     }
     public void ButtonClicked(string text)
     {
