@@ -62,12 +62,17 @@ public class StoryTests
     public void EachSpacePressWithoutChoicesWritesALog()
     {
         using var game = Jumped();
+        string[] Logs(int count)
+        {
+            var logs = new string[0];
+            for (int i = 0; i < 100 && logs.Length < count; i++, Thread.Sleep(50))
+                logs = Directory.Exists(game.Data + "/Logs") ? Directory.GetFiles(game.Data + "/Logs") : logs;
+            return logs;
+        }
         game.Run("key Space");
-        Thread.Sleep(5);
+        Logs(1); // the log's name is the time its write starts
         game.Run("key Space", "key Space");
-        var logs = new string[0];
-        for (int i = 0; i < 100 && logs.Length < 2; i++, Thread.Sleep(50))
-            logs = Directory.Exists(game.Data + "/Logs") ? Directory.GetFiles(game.Data + "/Logs") : logs;
+        var logs = Logs(2);
         Assert.Equal(2, logs.Length);
         Assert.StartsWith("LinuxEditor", File.ReadAllText(logs[0]));
     }
